@@ -144,52 +144,52 @@ public class GUIGameScene : MonoBehaviour {
         }
 
         // Only levels 1 to 10 set a total and draw the counter.
-        if (MainMenuHandler.levelSelected == 1)
+        if (LevelSelection.levelSelected == 1)
         {
             totalZoombies = 2;
             GUI.Label(new Rect(0.01f*w,0.05f*h,200,200), "Killed : " + killCount +"/"+totalZoombies,textStyle);
         }
-        if (MainMenuHandler.levelSelected == 2)
+        if (LevelSelection.levelSelected == 2)
         {
             totalZoombies = 4;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 3)
+        if (LevelSelection.levelSelected == 3)
         {
             totalZoombies = 6;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 4)
+        if (LevelSelection.levelSelected == 4)
         {
             totalZoombies = 10;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 5)
+        if (LevelSelection.levelSelected == 5)
         {
             totalZoombies = 14;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 6)
+        if (LevelSelection.levelSelected == 6)
         {
             totalZoombies = 18;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 7)
+        if (LevelSelection.levelSelected == 7)
         {
             totalZoombies = 24;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 8)
+        if (LevelSelection.levelSelected == 8)
         {
             totalZoombies = 30;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 9)
+        if (LevelSelection.levelSelected == 9)
         {
             totalZoombies = 35;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
         }
-        if (MainMenuHandler.levelSelected == 10)
+        if (LevelSelection.levelSelected == 10)
         {
             totalZoombies = 40;
             GUI.Label(new Rect(0.01f * w, 0.05f * h, 200, 200), "Killed : " + killCount + "/" + totalZoombies, textStyle);
@@ -267,9 +267,9 @@ public class GUIGameScene : MonoBehaviour {
         {
             // The saved progress only ever rises, so replaying an earlier level keeps the higher
             // value.
-            if (MainMenuHandler.levelSelected > PlayerPrefs.GetInt("LevelCleared", 0))
+            if (LevelSelection.levelSelected > PlayerPrefs.GetInt("LevelCleared", 0))
             {
-                PlayerPrefs.SetInt("LevelCleared", MainMenuHandler.levelSelected);
+                PlayerPrefs.SetInt("LevelCleared", LevelSelection.levelSelected);
 
                 PlayerPrefs.Save();
             }
@@ -358,10 +358,10 @@ public class GUIGameScene : MonoBehaviour {
     {
 
         // The level number is capped at 10, the highest level with a kill total.
-        MainMenuHandler.levelSelected++;
-        if (MainMenuHandler.levelSelected > 10)
+        LevelSelection.levelSelected++;
+        if (LevelSelection.levelSelected > 10)
         {
-            MainMenuHandler.levelSelected = 10;
+            LevelSelection.levelSelected = 10;
         }
 
         Time.timeScale = 1f;
