@@ -114,6 +114,7 @@ public class zombies_script : MonoBehaviour {
 		else if(collision.tag == "parkCharacters")
 		{
 			print("character trigger");
+			GUIGameScene.casuality = true;
 			notMove = true;
 			animation.Play("attack1", PlayMode.StopAll);
 			// Snaps onto the character so the position check in Update matches and eating
