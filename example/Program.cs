@@ -29,8 +29,8 @@ public static class Program
         Host.AddScene("GameScene", BuildGameScene);
     }
 
-    /// <summary>Zombies come in from escape points at x -40 (gate 1) and 40 (gate 2), pass the gate's two waypoints and
-    /// head for the people in the middle of the park.</summary>
+    /// <summary>Zombies come in from escape points at x -40 (gate 1) and 40 (gate 2), pass the gate's two waypoints, off
+    /// to one side, and head for the people in the middle of the park.</summary>
     static void BuildGameScene()
     {
         var player = Place("Player", 0, -20);
@@ -51,7 +51,7 @@ public static class Program
             for (int point = 1; point <= 3; point++) Place("escapeG" + gate + "P" + point, side * 40, (point - 2) * 2);
             for (int waypoint = 1; waypoint <= 2; waypoint++)
             {
-                var collider = Place("Gate" + gate + "W" + waypoint, side * (32 - 8 * waypoint), 0).AddComponent<Collider>();
+                var collider = Place("Gate" + gate + "W" + waypoint, side * (32 - 8 * waypoint), -side * 6).AddComponent<Collider>();
                 collider.isTrigger = true;
                 collider.radius = 1;
             }
