@@ -127,11 +127,16 @@ namespace UnityEngine
                         || (a.transform.position - b.transform.position).magnitude >= a.radius + b.radius) continue;
                     now.Add((a, b));
                     if (touching.Contains((a, b))) continue;
-                    bool trigger = a.isTrigger || b.isTrigger;
-                    a.gameObject.SendMessage(trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? b : new Collision { gameObject = b.gameObject });
-                    b.gameObject.SendMessage(trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? a : new Collision { gameObject = a.gameObject });
+                    Enter(a, b);
+                    Enter(b, a);
                 }
             touching = now;
+        }
+
+        static void Enter(Collider self, Collider other)
+        {
+            if (self.isTrigger || other.isTrigger) self.gameObject.SendMessage("OnTriggerEnter", other);
+            else self.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = other.gameObject });
         }
 
         /// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
