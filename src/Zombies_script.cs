@@ -29,7 +29,7 @@ public class zombies_script : MonoBehaviour {
 		// Resets time scale to 1 so the Time.deltaTime-based movement runs at normal speed.
 		Time.timeScale = 1;
 		parkCharacters = GameObject.FindGameObjectsWithTag("parkCharacters");	
-		rndNumb = Random.Range(0, parkCharacters.Length-1);		
+		rndNumb = Random.Range(0, parkCharacters.Length);		
 		// The spawn position must match one of the six escape points, compared with Vector3 ==,
 		// which allows only a tiny tolerance. Otherwise the inspector targets are kept.
 		if (transform.position == GameObject.Find("escapeG1P1").transform.position)   //initial position if match than assigns proper first/second targets
@@ -126,7 +126,7 @@ public class zombies_script : MonoBehaviour {
 		{
 			print("else character trigger");
 			// After bumping another zombie, a new park character is picked as the target.
-			rndNumb = Random.Range (0, parkCharacters.Length-1);
+			rndNumb = Random.Range (0, parkCharacters.Length);
 		}
 	}
 	void OnCollisionEnter(Collision collision)
@@ -182,7 +182,7 @@ public class zombies_script : MonoBehaviour {
 	}
 	void standUpAgain()
 	{
-			rndNumb = Random.Range(0, parkCharacters.Length-1);
+			rndNumb = Random.Range(0, parkCharacters.Length);
 			animation.Play("standUp",PlayMode.StopAll);
 			Invoke("walkAnimPlay", 1.0f);
 	}

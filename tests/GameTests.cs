@@ -205,16 +205,17 @@ public class GameTests
     }
 
     [Fact]
-    public void ZombieThatBumpsAnotherPicksANewPerson()
+    public void ZombieThatBumpsAnotherPicksANewPersonOfAll()
     {
         Play(1);
-        Run("spawn PrefabFatZombie escapeG1P1", "run 0.02");
+        Run(Enumerable.Repeat("spawn PrefabFatZombie escapeG1P1", 30).Append("run 0.02").ToArray());
         var rndNumb = typeof(zombies_script).GetField("rndNumb", BindingFlags.NonPublic | BindingFlags.Instance);
-        var script = Zombie(1).GetComponent<zombies_script>();
-        // Person3 is never picked at random (the upper bound is excluded), so only a bump moves the zombie off it.
-        rndNumb.SetValue(script, 2);
+        var scripts = Host.Objects.Where(o => o.tag == "zombie").Select(o => o.GetComponent<zombies_script>()).ToList();
+        foreach (var script in scripts) rndNumb.SetValue(script, -1);
         Run("spawn PrefabMaleZombie escapeG1P1", "run 0.04");
-        Assert.NotEqual(2, rndNumb.GetValue(script));
+        Assert.All(scripts, script => Assert.InRange((int)rndNumb.GetValue(script), 0, 2));
+        // The last person too: 30 picks miss Person3 only once in about 190,000 runs.
+        Assert.Contains(scripts, script => (int)rndNumb.GetValue(script) == 2);
     }
 
     [Theory]
