@@ -264,11 +264,11 @@ public class ButtonController : MonoBehaviour {
 	/// 204.
 	/// </summary>
 	float GetX(float value) {
-		float c = designWidth/designHeight;
+		float designAspect = designWidth/designHeight;
 		
-		float h = GetMainGameViewSize().x / GetMainGameViewSize().y;
+		float screenAspect = GetMainGameViewSize().x / GetMainGameViewSize().y;
 		
-		float diffx = h/c;
+		float diffx = screenAspect/designAspect;
 		
 		float aspect_x =0.0f;
 		
@@ -288,21 +288,13 @@ public class ButtonController : MonoBehaviour {
 	float GetY(float value) {
 		
 		
-		float c = designWidth/designHeight;
+		float designAspect = designWidth/designHeight;
 		
-		float h = GetMainGameViewSize().x / GetMainGameViewSize().y;
+		float screenAspect = GetMainGameViewSize().x / GetMainGameViewSize().y;
 		
-		float diffy = h/c;
+		float diffy = screenAspect/designAspect;
 		
 		Debug.Log("diffy: "+diffy);
-		
-		float aspecty = 0.0f;
-		
-		
-		aspecty = (diffy-1.0f) * GetMainGameViewSize().y;;
-		
-		
-		
 		
 		return value * GetMainGameViewSize().y / designHeight  ;
 	}
@@ -325,7 +317,7 @@ public class ButtonController : MonoBehaviour {
 	public static Vector2 GetMainGameViewSize()
 
 	{
-		return new Vector2((float) Screen.width, (float) Screen.height);
+		return new Vector2(Screen.width, Screen.height);
 	}
 	
 	
