@@ -22,7 +22,7 @@ public class zombies_script : MonoBehaviour {
 	public GameObject ragdollFatZomb;
 	public GameObject ragdollFemaleZomb;
 	public GameObject ragdollMaleZomb;
-	bool test = false;
+	bool isDead = false;
 	public GameObject ragDoll;
 	void Start () 
 	{
@@ -210,6 +210,6 @@ public class zombies_script : MonoBehaviour {
 
 		// Disabling the collider stops further trigger and collision hits on a dead zombie.
 		rigidbody.collider.enabled = false;
-		test = true;
+		isDead = true;
 	}
 }
